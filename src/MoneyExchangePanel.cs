@@ -124,8 +124,8 @@ public class MoneyExchangePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Holding a button repeats every frame after timeBetweenChange, because the timer is not reset
-    /// after each step. Both buttons share one timer.
+    /// Holding a button repeats once every timeBetweenChange: the timer restarts after each step.
+    /// Both buttons share one timer.
     /// </summary>
     private void Update()
     {
@@ -135,6 +135,7 @@ public class MoneyExchangePanel : MonoBehaviour
             if (timer >= timeBetweenChange)
             {
                 AddExchangeNum();
+                timer = 0;
             }
         }
         if (startMinus)
@@ -143,6 +144,7 @@ public class MoneyExchangePanel : MonoBehaviour
             if (timer >= timeBetweenChange)
             {
                 MinusExchangeNum();
+                timer = 0;
             }
         }
     }

@@ -452,6 +452,7 @@ public class RotaryPanel : MonoBehaviour
                 userDataManager.ChangeCoin(5000);
                 return true;
             case 3:
+                userDataManager.ChangeDiamond(100);
                 return true;
             case 4:
                 userDataManager.ChangeDiamond(500);
