@@ -7,8 +7,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a new player would: no PlayerPrefs, the first scene loaded and one frame
-/// run, with the sign-in panel taken as already shown this run. What the stand-ins log is kept.
+/// Each test starts as a new player would: no PlayerPrefs, the first scene loaded and two frames
+/// run (the ads load on the second), the sign-in panel taken as already shown this run. What the
+/// stand-ins log is kept.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -33,7 +34,7 @@ public abstract class GameTest : IDisposable
     {
         UIManager.Instance.HaveOpenSign = haveOpenSign;
         FirstScene.Load();
-        Frames(1);
+        Frames(2);
     }
 
     /// <summary>
@@ -79,6 +80,11 @@ public abstract class GameTest : IDisposable
     protected static T Top<T>()
     {
         return UIManager.Instance.PeekUi().obj.GetComponent<T>();
+    }
+
+    protected static bool EffectShown
+    {
+        get { return Find("logo/Particle System") != null; }
     }
 
     protected static UserDataManager User

@@ -5,11 +5,6 @@ using Xunit;
 
 public class MainMenuTests : GameTest
 {
-    private static bool EffectShown
-    {
-        get { return Find("logo/Particle System") != null; }
-    }
-
     [Fact]
     public void NameIsAskedOnceAndKept()
     {
