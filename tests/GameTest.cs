@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,6 +43,7 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void Restart()
     {
+        Assert.Empty(EngineHost.Errors);
         string file = Path.GetTempFileName();
         EngineHost.SavePrefs(file);
         UIManager.Instance.PopAll();
@@ -85,6 +87,14 @@ public abstract class GameTest : IDisposable
     protected static bool EffectShown
     {
         get { return Find("logo/Particle System") != null; }
+    }
+
+    /// <summary>
+    /// How many times the log holds a text.
+    /// </summary>
+    protected int Count(string text)
+    {
+        return Regex.Matches(log.ToString(), Regex.Escape(text)).Count;
     }
 
     protected static UserDataManager User

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +12,9 @@ public class HelperTests : GameTest
         Assert.Equal("shopSelect", AtlasManager.Instance.GetSpriteByName("UICommon", "shopSelect").name);
         Assert.Null(AtlasManager.Instance.GetSpriteByName("UICommon", "nothing"));
         Assert.Null(AtlasManager.Instance.GetSpriteByName("NoAtlas", "rotaryCoin"));
+        IDictionary cache = (IDictionary)typeof(AtlasManager).GetField("atlasDic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AtlasManager.Instance);
+        Assert.True(cache.Contains("UICommon"));
+        Assert.False(cache.Contains("NoAtlas"));
     }
 
     [Fact]

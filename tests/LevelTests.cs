@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -19,11 +18,6 @@ public class LevelTests : GameTest
     private static Transform Ball(int level)
     {
         return Level(level).Find("PlayerBall");
-    }
-
-    private int Count(string text)
-    {
-        return Regex.Matches(log.ToString(), Regex.Escape(text)).Count;
     }
 
     private void WinLevel1()

@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,11 +22,6 @@ public class PanelTests : GameTest
     {
         Press(button, "down");
         Press(button, "up");
-    }
-
-    private int Count(string text)
-    {
-        return Regex.Matches(log.ToString(), Regex.Escape(text)).Count;
     }
 
     [Fact]

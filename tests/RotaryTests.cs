@@ -52,7 +52,7 @@ public class RotaryTests : GameTest
         {
             Spin("AdButton");
         }
-        Assert.Single(Regex.Matches(log.ToString(), "TK_PLAY_INSERT_AD label=Rotary"));
+        Assert.Equal(1, Count("TK_PLAY_INSERT_AD label=Rotary"));
         Assert.Equal("1/5 days", Label("AdButton/times"));
         Spin("AdButton");
         Assert.Equal("0/5 days", Label("AdButton/times"));
