@@ -121,11 +121,7 @@ namespace GoogleMobileAds.Api
         public string Message;
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type = "coins";
-        public double Amount = 1;
-    }
+    public class Reward : EventArgs { }
 
 #pragma warning disable CS0067 // A load never fails here.
     public class BannerView : AdStandIn

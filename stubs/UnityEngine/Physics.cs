@@ -12,18 +12,15 @@ namespace UnityEngine
     {
         None = 0,
         FreezePositionX = 2,
-        FreezePositionY = 4,
         FreezePositionZ = 8,
         FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64
+        FreezeRotationY = 32
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public RigidbodyConstraints constraints;
-        public bool useGravity = true;
         internal HashSet<Collider> touching = new HashSet<Collider>();
     }
 
@@ -81,7 +78,7 @@ namespace UnityEngine
     public static class Physics
     {
         private const float Contact = 0.01f;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        private static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         /// <summary>
         /// The active colliders on the layers of the mask that reach within radius of position.
@@ -117,8 +114,7 @@ namespace UnityEngine
 
         private static Vector3 Free(Vector3 v, RigidbodyConstraints constraints)
         {
-            return new Vector3((constraints & RigidbodyConstraints.FreezePositionX) != 0 ? 0 : v.x,
-                (constraints & RigidbodyConstraints.FreezePositionY) != 0 ? 0 : v.y,
+            return new Vector3((constraints & RigidbodyConstraints.FreezePositionX) != 0 ? 0 : v.x, v.y,
                 (constraints & RigidbodyConstraints.FreezePositionZ) != 0 ? 0 : v.z);
         }
 
@@ -132,11 +128,7 @@ namespace UnityEngine
             List<BoxCollider> boxes = Active<BoxCollider>();
             foreach (Rigidbody body in Active<Rigidbody>())
             {
-                if (body.useGravity)
-                {
-                    body.velocity = body.velocity + gravity * Time.deltaTime;
-                }
-                body.velocity = Free(body.velocity, body.constraints);
+                body.velocity = Free(body.velocity + gravity * Time.deltaTime, body.constraints);
                 body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
                 SphereCollider sphere = body.GetComponent<SphereCollider>();
                 if (sphere == null)
