@@ -12,6 +12,9 @@ public class LevelManager
 
     private GameObject curLevel;
 
+    /// <summary>Whether the level in play has been passed; a passed level can't be failed.</summary>
+    private bool havePassed;
+
     private LevelManager() { }
 
     public static LevelManager Instance
@@ -48,18 +51,26 @@ public class LevelManager
             levelPrefab = Util.GetObjectByPath("Prefabs/Levels/Level1");
         }
         curLevel = GameObject.Instantiate(levelPrefab);
+        havePassed = false;
     }
 
     /// <summary>
-    /// The next CreateLevel builds the next level.
+    /// The next CreateLevel builds the next level, and the level in play can no longer be failed.
     /// </summary>
     public void PassThisLevel()
     {
         CurLevel++;
+        havePassed = true;
     }
 
+    /// <summary>
+    /// Opens the game-over panel, unless the level in play has been passed.
+    /// </summary>
     public void FailedThisLevel()
     {
-        UIManager.Instance.CreateUI(UIType.UI_GAME_OVER);
+        if (!havePassed)
+        {
+            UIManager.Instance.CreateUI(UIType.UI_GAME_OVER);
+        }
     }
 }

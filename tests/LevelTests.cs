@@ -81,6 +81,9 @@ public class LevelTests : GameTest
         Assert.True(Ball(2).GetComponent<Rigidbody>().velocity.y > 0);
         Frames(30);
         Assert.Equal(UIType.UI_FINISH_LEVEL, UIManager.Instance.PeekUi().type);
+        Frames(360);
+        Assert.Equal(1, Count("[sound] dead"));
+        Assert.Equal(UIType.UI_FINISH_LEVEL, UIManager.Instance.PeekUi().type);
     }
 
     [Fact]
@@ -93,6 +96,15 @@ public class LevelTests : GameTest
         Assert.NotNull(Level(1).Find("Death_effect(Clone)"));
         Assert.Equal(UIType.UI_GAME_OVER, UIManager.Instance.PeekUi().type);
         Assert.Equal(1, LevelManager.Instance.CurLevel);
+
+        LevelManager.Instance.CurLevel = 2;
+        Press("retryButton");
+        Tap(231);
+        Tap(180);
+        Tap(900);
+        Assert.Equal(2, Count("[sound] dead"));
+        Assert.Null(Ball(2));
+        Assert.Equal(UIType.UI_GAME_OVER, UIManager.Instance.PeekUi().type);
     }
 
     [Fact]
@@ -145,8 +157,9 @@ public class LevelTests : GameTest
         Transform lost = Level(1);
         Press("retryButton");
         Assert.NotSame(lost, Level(1));
-        Assert.NotNull(Ball(1));
         Assert.Null(UIManager.Instance.PeekUi());
+        Frames(60);
+        Assert.Equal(0f, Ball(1).position.x);
 
         Tap(200);
         Press("homeButton");

@@ -76,11 +76,8 @@ namespace UnityEngine
     {
         public bool mute;
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             if (!mute)
             {
                 Debug.Log("[sound] " + name + " plays its clip");
@@ -89,7 +86,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

@@ -10,7 +10,6 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
         FreezePositionZ = 8,
         FreezeRotationX = 16,
