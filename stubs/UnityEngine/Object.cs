@@ -51,7 +51,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys a GameObject at the end of the frame. The game destroys nothing else.
+        /// Destroys a GameObject before the next physics step or at the end of the frame. The game
+        /// destroys nothing else.
         /// </summary>
         public static void Destroy(Object obj)
         {
