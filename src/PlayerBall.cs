@@ -84,8 +84,8 @@ public class PlayerBall : MonoBehaviour
     public void HandleClick()
     {
         Debug.Log("执行到这里了" + jumpLayerMask.ToString());
-        // Stays true unless no probe hits, so the jump sound plays only when some board handled
-        // the tap.
+        // Stays true unless no probe hits or the roll board does not hold the ball, so the jump
+        // sound plays only when some board handled the tap.
         bool haveJump = true;
 
         //跳起来
@@ -109,6 +109,10 @@ public class PlayerBall : MonoBehaviour
                 {
                     HandleCollisionRoll(rotateLayerHits[0].gameObject);
                     this.rigid.velocity = Vector3.up * this.jumpSpeedY;
+                }
+                else
+                {
+                    haveJump = false;
                 }
             }
             else

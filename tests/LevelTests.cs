@@ -71,19 +71,22 @@ public class LevelTests : GameTest
         Tap(20);
         Assert.True(rotate.IsJumpOnThis);
         Assert.Equal(jumps + 1, Count("[sound] Jump"));
-        Tap(77);
+        Tap(53);
         Assert.Equal(jumps + 1, Count("[sound] Jump"));
+        Tap(23);
+        Assert.Equal(jumps + 1, Count("[sound] Jump"));
+        Assert.True(Ball(2).position.y < -3f);
 
         float heldAt = Ball(2).position.x;
         Assert.True(Level(2).Find("RollBoard").GetComponent<RollBoard>().HaveQiuOn);
         Tap(5);
         Assert.Equal(heldAt, Ball(2).position.x);
         Assert.True(Ball(2).GetComponent<Rigidbody>().velocity.y > 0);
-        Frames(30);
-        Assert.Equal(UIType.UI_FINISH_LEVEL, UIManager.Instance.PeekUi().type);
         Frames(360);
-        Assert.Equal(1, Count("[sound] dead"));
         Assert.Equal(UIType.UI_FINISH_LEVEL, UIManager.Instance.PeekUi().type);
+        Assert.Equal(0, Count("[sound] dead"));
+        Assert.Equal(Vector3.zero, Ball(2).GetComponent<Rigidbody>().velocity);
+        Assert.InRange(Ball(2).position.y - Level(2).Find("EndBoard").position.y, 0f, 0.5f);
     }
 
     [Fact]
@@ -136,17 +139,19 @@ public class LevelTests : GameTest
         Assert.Null(UIManager.Instance.PeekUi());
 
         LevelManager.Instance.CurLevel = 1;
-        WinLevel1Again();
+        GrazeTheEndOfLevel1();
         Press("homeButton");
         Assert.Equal(UIType.UI_MAIN, UIManager.Instance.PeekUi().type);
     }
 
-    private void WinLevel1Again()
+    private void GrazeTheEndOfLevel1()
     {
         LevelManager.Instance.CreateLevel();
         Frames(1);
-        Tap(105);
+        Tap(95);
         Tap(119);
+        Assert.Equal(2, Count("[sound] handClap"));
+        Assert.Equal(1, Count("[sound] dead"));
         Assert.Equal(UIType.UI_FINISH_LEVEL, UIManager.Instance.PeekUi().type);
     }
 
