@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Gift panel: a rewarded video grants coins, then the gift cools down until NextAdTime.
@@ -18,19 +19,19 @@ public class GiftPackagePanel : MonoBehaviour
     private GameObject closeButton;
 
     /// <summary>
-    /// Kept in PlayerPrefs as DateTime.ToString(); an unset key reads as DateTime.MinValue, which
-    /// means no cooldown.
+    /// Kept in PlayerPrefs in the invariant culture's format, so a change of language or region
+    /// reads it back the same; an unset key reads as DateTime.MinValue, which means no cooldown.
     /// </summary>
     public static DateTime NextAdTime
     {
         get
         {
             string timeStr = PlayerPrefs.GetString(NEXT_AD_GIFT_TIME, string.Empty);
-            return timeStr == string.Empty ? DateTime.MinValue : Convert.ToDateTime(timeStr);
+            return timeStr == string.Empty ? DateTime.MinValue : Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
         }
         set
         {
-            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString());
+            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -70,8 +71,9 @@ public class RotaryPanel : MonoBehaviour
     private GameObject rewardPanelSureButton;//奖励panel确认按钮
 
     /// <summary>
-    /// Stored as DateTime.ToString() and read back with Convert.ToDateTime, so both use the current
-    /// culture's format. An unset key reads as DateTime.MinValue, which means no cooldown.
+    /// Stored with DateTime.ToString and read back with Convert.ToDateTime, both in the invariant
+    /// culture's format, so a change of language or region reads it back the same. An unset key
+    /// reads as DateTime.MinValue, which means no cooldown.
     /// </summary>
     private DateTime NextAdTime
     {
@@ -84,13 +86,13 @@ public class RotaryPanel : MonoBehaviour
             }
             else
             {
-                DateTime time = Convert.ToDateTime(timeStr);
+                DateTime time = Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
                 return time;
             }
         }
         set
         {
-            PlayerPrefs.SetString(NEXT_AD_ROTARY_TIME, value.ToString());
+            PlayerPrefs.SetString(NEXT_AD_ROTARY_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 

@@ -19,8 +19,8 @@ public class ShopPanel : MonoBehaviour
     public TrailShopItem curTrailItem;
 
     /// <summary>
-    /// Set before the video ad plays. ShowVedioAdComplete grants this item only when the tab open
-    /// at completion matches it.
+    /// Set before the video ad plays, and the other one cleared. ShowVedioAdComplete grants the one
+    /// that is set, whichever tab is open, then clears both.
     /// </summary>
     public SkinShopItem curAdSkinItem;
     public TrailShopItem curAdTrailItem;
@@ -138,6 +138,7 @@ public class ShopPanel : MonoBehaviour
     public void GetSkinByAd(SkinShopItem adSkinItem)
     {
         curAdSkinItem = adSkinItem;
+        curAdTrailItem = null;
     }
     /// <summary>
     /// 看广告得到的特效
@@ -145,6 +146,7 @@ public class ShopPanel : MonoBehaviour
     public void GetTrailByAd(TrailShopItem adTrailItem)
     {
         curAdTrailItem = adTrailItem;
+        curAdSkinItem = null;
     }
 
     public void OnClickSkinShop(GameObject obj)
@@ -212,9 +214,8 @@ public class ShopPanel : MonoBehaviour
     /// </summary>
     public void ShowVedioAdComplete()
     {
-        // The active tab decides which pending ad item is granted. Switching tabs during the ad
-        // leaves the item unclaimed, and the other tab's stale item is used instead.
-        if (isSkinShop)
+        // The pending ad item is granted even if the tab was switched during the ad.
+        if (curAdSkinItem != null)
         {
             if (curAdSkinItem != null)
             {
@@ -230,5 +231,7 @@ public class ShopPanel : MonoBehaviour
                 curAdTrailItem.RefreshUI();
             }
         }
+        curAdSkinItem = null;
+        curAdTrailItem = null;
     }
 }

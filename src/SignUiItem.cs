@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One check-in day's reward slot. Its claimed flag is kept in PlayerPrefs per reward id, so it
@@ -51,9 +52,9 @@ public class SignUiItem : MonoBehaviour
         string data = PlayerPrefs.GetString(FIRST_DAY_TIME, string.Empty);
         if (data != string.Empty)
         {
-            return Convert.ToDateTime(data);
+            return Convert.ToDateTime(data, CultureInfo.InvariantCulture);
         }
-        PlayerPrefs.SetString(FIRST_DAY_TIME, DateTime.Now.ToString());
+        PlayerPrefs.SetString(FIRST_DAY_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
         return DateTime.Now;
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -77,9 +78,9 @@ public class UIManager
         string firstDay = PlayerPrefs.GetString(FIRST_DAY_TIME, string.Empty);
         if (firstDay == string.Empty)
         {
-            firstDay = DateTime.Now.ToString();
+            firstDay = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             PlayerPrefs.SetString(FIRST_DAY_TIME, firstDay);
         }
-        return Convert.ToDateTime(firstDay);
+        return Convert.ToDateTime(firstDay, CultureInfo.InvariantCulture);
     }
 }

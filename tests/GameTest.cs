@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -15,6 +16,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     private readonly TextWriter standardError = Console.Error;
+    private readonly CultureInfo culture = CultureInfo.CurrentCulture;
     protected readonly StringWriter log = new StringWriter();
 
     protected GameTest()
@@ -28,6 +30,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetError(standardError);
+        CultureInfo.CurrentCulture = culture;
         Assert.Empty(EngineHost.Errors);
     }
 

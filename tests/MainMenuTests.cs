@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -75,6 +76,7 @@ public class MainMenuTests : GameTest
     [Fact]
     public void SignInOpensOncePerRunAndGrantsTodaysReward()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Restart();
         Assert.Equal(UIType.UI_SIGN_PANEL, UIManager.Instance.PeekUi().type);
         Assert.Equal("+200", Label("rewardItem1/rewardNum"));
@@ -98,6 +100,8 @@ public class MainMenuTests : GameTest
         Frames(1);
         Assert.Equal(UIType.UI_MAIN, UIManager.Instance.PeekUi().type);
 
+        // Day one was stored under another region.
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
         Restart();
         Assert.Null(Find("rewardItem1/getButton"));
     }
@@ -105,21 +109,21 @@ public class MainMenuTests : GameTest
     [Fact]
     public void MissedDaysStayClaimableAndTheWindowClosesAfterAWeek()
     {
-        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture));
         Restart();
         Assert.NotNull(Find("rewardItem1/getButton"));
         Press("rewardItem3/getButton");
         Assert.Equal(5, User.Dollar);
         Assert.Null(Find("rewardItem4/getButton"));
 
-        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-6).ToString());
+        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-6).ToString(CultureInfo.InvariantCulture));
         Restart();
         Press("rewardItem5/getButton");
         Press("rewardItem7/getButton");
         Assert.True(((TrailDataObject)ScriptObjectManager.Instance.GetScriptObjectByName("TrailDataObject")).IsTrailUnlocked(5));
         Assert.True(((SkinDataObject)ScriptObjectManager.Instance.GetScriptObjectByName("SkinDataObject")).IsSkinUnlocked(5));
 
-        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-8).ToString());
+        PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-8).ToString(CultureInfo.InvariantCulture));
         Restart();
         Assert.Null(UIManager.Instance.PeekUi());
     }

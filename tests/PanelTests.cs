@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -102,10 +103,12 @@ public class PanelTests : GameTest
     public void GiftVideoGrantsCoinsThenCoolsDown()
     {
         Assert.Null(Find("giftPackageButton/Text"));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Open("giftPackageButton", UIType.UI_GIFT_PACKAGE);
         Press("vedioButton");
         WatchVideo();
         Assert.Equal(500, User.Coin);
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
         Assert.InRange((GiftPackagePanel.NextAdTime - DateTime.Now).TotalSeconds, 1790, 1800);
         Assert.StartsWith("00:29:", Label("giftPackageButton/Text"));
 
