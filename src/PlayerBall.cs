@@ -100,14 +100,14 @@ public class PlayerBall : MonoBehaviour
         else
         {
             //滚动板
-            Collider[] rotateLayerHits = Physics.OverlapSphere(checkPos.position, radius, rollLayerMask);
-            if (rotateLayerHits.Length > 0)
+            Collider[] rollLayerHits = Physics.OverlapSphere(checkPos.position, radius, rollLayerMask);
+            if (rollLayerHits.Length > 0)
             {
                 // A roll board launches the ball only once it has been attached; the jump is
                 // straight up because x position is frozen while attached.
                 if (this.beOnRollBoard)
                 {
-                    HandleCollisionRoll(rotateLayerHits[0].gameObject);
+                    HandleCollisionRoll(rollLayerHits[0].gameObject);
                     this.rigid.velocity = Vector3.up * this.jumpSpeedY;
                 }
                 else
@@ -118,10 +118,10 @@ public class PlayerBall : MonoBehaviour
             else
             {
                 //旋转板
-                Collider[] rollLayerHits = Physics.OverlapSphere(checkPos.position, radius, rotateLayerMask);
-                if (rollLayerHits.Length > 0)
+                Collider[] rotateLayerHits = Physics.OverlapSphere(checkPos.position, radius, rotateLayerMask);
+                if (rotateLayerHits.Length > 0)
                 {
-                    GameObject hit = rollLayerHits[0].gameObject;
+                    GameObject hit = rotateLayerHits[0].gameObject;
                     // This starts the board's rotation if it has not started, and must run before
                     // IsJumpOnThis is set, because HandleCollisionRotate ignores a board already
                     // marked as jumped on.
@@ -129,8 +129,8 @@ public class PlayerBall : MonoBehaviour
                     Debug.LogError("在旋转板上跳了！！！！！！！");
                     RotateBoard rotateBoard = hit.transform.parent.GetComponent<RotateBoard>();
                     // The jump direction comes from the board's final tilt, not its current one.
-                    Vector3 nnormal = rotateBoard.GetFinishNormal();
-                    rigid.velocity = GetJumpVelocity(nnormal);
+                    Vector3 normal = rotateBoard.GetFinishNormal();
+                    rigid.velocity = GetJumpVelocity(normal);
                     rotateBoard.IsJumpOnThis = true;
                 }
                 else
@@ -205,10 +205,10 @@ public class PlayerBall : MonoBehaviour
                 {
                     trans.SetStartTranslate(gameObject);
                 }
-                float ttxSpeed = trans.GetXSpeed();
+                float boardXSpeed = trans.GetXSpeed();
                 // Adds 0.15 in the board's direction so the ball slightly outruns it. For example,
                 // -2 becomes -2.15 and 3 becomes 3.15; a speed of exactly 0 gives -0.15.
-                xSpeed = ttxSpeed > 0 ? ttxSpeed + 0.15f : ttxSpeed -  0.15f;
+                xSpeed = boardXSpeed > 0 ? boardXSpeed + 0.15f : boardXSpeed -  0.15f;
                 rigid.velocity = new Vector3(xSpeed,0,0);
                 beOnTranslateBoard = true;
             }
