@@ -262,7 +262,7 @@ public class AdsManager : MonoBehaviour
         // If no panel is open or its type is not listed, no reward is granted and no event is
         // logged.
         UIClass uiClass = UIManager.Instance.PeekUi();
-        bool isUL = true;
+        bool isListed = true;
         if (uiClass != null)
         {
             switch (uiClass.type)
@@ -280,18 +280,18 @@ public class AdsManager : MonoBehaviour
                     gp.ShowVedioAdComplete();
                     break;
                 case UIType.UI_GAME_OVER:
-                    GameOverPanel gp2 = uiClass.obj.GetComponent<GameOverPanel>();
-                    gp2.ShowVedioComplete();
+                    GameOverPanel gop = uiClass.obj.GetComponent<GameOverPanel>();
+                    gop.ShowVedioComplete();
                     break;
                 case UIType.UI_FINISH_LEVEL:
-                    WinPanel gp3 = uiClass.obj.GetComponent<WinPanel>();
-                    gp3.ShowVedioComplete();
+                    WinPanel wp = uiClass.obj.GetComponent<WinPanel>();
+                    wp.ShowVedioComplete();
                     break;
                 default:
-                    isUL = false;
+                    isListed = false;
                     break;
             }
-            if (isUL)
+            if (isListed)
             {
                 TalkingDataTools.Instance.TkEvent("TK_PLAY_VEDIO_AD", uiClass.type.ToString());
             }

@@ -73,7 +73,7 @@ public class MoneyExchangePanel : MonoBehaviour
     private GameObject exchangeButton;
 
     private GameObject cashLittleIcon;
-    private GameObject coinLittleIcon;
+    private GameObject diamondLittleIcon;
 
     private GameObject cashIcon;
     private GameObject diamondIcon;
@@ -171,7 +171,7 @@ public class MoneyExchangePanel : MonoBehaviour
         cashIcon = bank.transform.Find("exchangeCashIcon").gameObject;
         diamondIcon = bank.transform.Find("exchangeDiamondIcon").gameObject;
         cashLittleIcon = bank.transform.Find ("cashIcon").gameObject;
-        coinLittleIcon = bank.transform.Find ("diamondIcon").gameObject;
+        diamondLittleIcon = bank.transform.Find ("diamondIcon").gameObject;
         needCoinNumText = bank.transform.Find("needCoinNum").GetComponent<Text>();
         closeButton = transform.Find("closeButton").gameObject;
         UIEventListener.Get(closeButton).onClick = CloseThis;
@@ -193,7 +193,7 @@ public class MoneyExchangePanel : MonoBehaviour
             cashIcon.SetActive(true);
             diamondIcon.SetActive(false);
             cashLittleIcon.SetActive(true);
-            coinLittleIcon.SetActive(false);
+            diamondLittleIcon.SetActive(false);
             dailyLimitText.text = CurExchangeDollarNum+"/"+ ExchangeDollarLimit;
         }
         if (curExchangeType == COIN_TO_DIAMOND)
@@ -201,7 +201,7 @@ public class MoneyExchangePanel : MonoBehaviour
             cashIcon.SetActive(false);
             diamondIcon.SetActive(true);
             cashLittleIcon.SetActive(false);
-            coinLittleIcon.SetActive(true);
+            diamondLittleIcon.SetActive(true);
             dailyLimitText.text = CurExchangeDiamondNum+"/"+ ExchangeDiamondLimit;
         }
     }
@@ -223,8 +223,8 @@ public class MoneyExchangePanel : MonoBehaviour
             return;
         }
         int coin = UserDataManager.Instance.Coin;
-        int barWord = (curExchangeType == COIN_TO_DOLLAR) ? CoinToDollar : CoinToDiamond;
-        if (coin >= (CurExchangeNum + 1) * barWord)
+        int coinPerUnit = (curExchangeType == COIN_TO_DOLLAR) ? CoinToDollar : CoinToDiamond;
+        if (coin >= (CurExchangeNum + 1) * coinPerUnit)
         {
             CurExchangeNum++;
         }
