@@ -96,8 +96,8 @@ public class ShopPanel : MonoBehaviour
     {
         foreach (TrailData data in trailDataList)
         {
-            GameObject skinItemPrefab = Util.GetObjectByPath("Prefabs/trailShopItem");
-            GameObject go = Instantiate(skinItemPrefab, trailRoot);
+            GameObject trailItemPrefab = Util.GetObjectByPath("Prefabs/trailShopItem");
+            GameObject go = Instantiate(trailItemPrefab, trailRoot);
             go.GetComponent<TrailShopItem>().InitUi(data, this);
         }
     }
@@ -195,7 +195,7 @@ public class ShopPanel : MonoBehaviour
 
     }
 
-    private void CloseThis(GameObject objs)
+    private void CloseThis(GameObject obj)
     {
         UIManager.Instance.PopUi();
 
@@ -217,11 +217,8 @@ public class ShopPanel : MonoBehaviour
         // The pending ad item is granted even if the tab was switched during the ad.
         if (curAdSkinItem != null)
         {
-            if (curAdSkinItem != null)
-            {
-                curAdSkinItem.GetThisSkin();
-                curAdSkinItem.RefreshUI();
-            }
+            curAdSkinItem.GetThisSkin();
+            curAdSkinItem.RefreshUI();
         }
         else
         {

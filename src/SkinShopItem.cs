@@ -160,7 +160,7 @@ public class SkinShopItem : MonoBehaviour
         }
     }
 
-    public void ClickGetSkinByAd(GameObject objs)
+    public void ClickGetSkinByAd(GameObject obj)
     {
         // The panel grants the skin only when the ad call returns true.
         if (AdsManager.Instance.ShowVedioAd())

@@ -105,7 +105,7 @@ public class TrailShopItem : MonoBehaviour {
         }
         else if (getType == 4)
         {
-            UIEventListener.Get(clickButton).onClick = ClickSignInGetSkin;
+            UIEventListener.Get(clickButton).onClick = ClickSignInGetTrail;
         }
     }
 
@@ -157,7 +157,7 @@ public class TrailShopItem : MonoBehaviour {
         }
     }
 
-    public void ClickGetTrailByAd(GameObject objs)
+    public void ClickGetTrailByAd(GameObject obj)
     {
         // The trail is given via the panel only if the ad call reports true.
         if (AdsManager.Instance.ShowVedioAd())
@@ -174,7 +174,7 @@ public class TrailShopItem : MonoBehaviour {
     /// <summary>
     /// Leaves the shop for the check-in panel, where check-in trails are unlocked.
     /// </summary>
-    public void ClickSignInGetSkin(GameObject obj)
+    public void ClickSignInGetTrail(GameObject obj)
     {
         UIManager.Instance.PopUi();
         UIManager.Instance.CreateUI(UIType.UI_SIGN_PANEL);
