@@ -45,8 +45,7 @@ public class AtlasManager
             }
         }
         // Returns null when the atlas holds no sprite of that name.
-        Sprite sp = atlas.GetSprite(spriteName);
-        return sp;
+        return atlas.GetSprite(spriteName);
     }
 
 }

@@ -86,8 +86,7 @@ public class RotaryPanel : MonoBehaviour
             }
             else
             {
-                DateTime time = Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
-                return time;
+                return Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
             }
         }
         set
@@ -422,7 +421,7 @@ public class RotaryPanel : MonoBehaviour
             // Slot i maps to child "Item(i+1)" under the wheel. That child's local position
             // decides where the wheel stops.
             Transform item = transform.Find("rotary/Item" + (targetIndex + 1));
-            targetAngle = GetRotateAngle(item.transform.localPosition);
+            targetAngle = GetRotateAngle(item.localPosition);
             if (GetReward(targetIndex + 1))
             {
                 curRewardIndex = targetIndex + 1;
@@ -600,8 +599,7 @@ public class RotaryPanel : MonoBehaviour
     /// </summary>
     public void StartTimingAd()
     {
-        DateTime aimTime = DateTime.Now.AddSeconds(adRotaryColdTime);
-        NextAdTime = aimTime;
+        NextAdTime = DateTime.Now.AddSeconds(adRotaryColdTime);
     }
 
     public void FinishTimingAd()

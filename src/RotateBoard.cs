@@ -65,10 +65,9 @@ public class RotateBoard : MonoBehaviour
             float targetZ = (angleZ >= 0 ? angleZ : 360 + angleZ);
             if (Mathf.Abs(GetCurZRotate() - targetZ) > 0.3)
             {
-                Quaternion q1 = transform.rotation;
                 // Each frame closes a fraction of the remaining gap, giving an ease-out that never
                 // lands exactly, hence the snap.
-                transform.rotation = Quaternion.Lerp(q1, targetQuaternion, Time.deltaTime * rotateSpeed);
+                transform.rotation = Quaternion.Lerp(transform.rotation, targetQuaternion, Time.deltaTime * rotateSpeed);
             }
             else
             {
@@ -116,8 +115,7 @@ public class RotateBoard : MonoBehaviour
 
     public float GetCurZRotate()
     {
-        float y = transform.eulerAngles.z;
-        return y;
+        return transform.eulerAngles.z;
     }
 
 }

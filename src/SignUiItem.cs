@@ -34,7 +34,7 @@ public class SignUiItem : MonoBehaviour
         {
             // The key is the prefix plus the reward id, so id 3 reads "IS_HAVE_ACCEPT3". A missing
             // key counts as not claimed.
-            return PlayerPrefs.GetInt(IS_HAVE_ACCEPT + curSgnRewardData.id, 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(IS_HAVE_ACCEPT + curSgnRewardData.id, 0) == 1;
         }
         set
         {
@@ -128,7 +128,7 @@ public class SignUiItem : MonoBehaviour
         bool isSameDay = TimeTools.IsSameDay(now, thisDay);
         if (!isSameDay)
         {
-            result = (now - thisDay).TotalSeconds > 0 ? true : false;
+            result = (now - thisDay).TotalSeconds > 0;
         }
         else
         {

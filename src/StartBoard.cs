@@ -23,8 +23,7 @@ public class StartBoard : MonoBehaviour
         // Unity's quaternion != is approximate, so easing stops once the rotation is close enough.
         if (isStart && transform.rotation != targetQuaternion)
         {
-            Quaternion q = transform.rotation;
-            transform.rotation = Quaternion.Lerp(q, targetQuaternion, Time.deltaTime * rotateSpeed);
+            transform.rotation = Quaternion.Lerp(transform.rotation, targetQuaternion, Time.deltaTime * rotateSpeed);
         }
     }
 

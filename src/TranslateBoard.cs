@@ -92,9 +92,9 @@ public class TranslateBoard : MonoBehaviour
                     {
                         if (playerBall != null)
                         {
-                            Vector3 curP = playerBall.GetComponent<Rigidbody>().velocity;
+                            Vector3 curSpeed = playerBall.GetComponent<Rigidbody>().velocity;
                             playerBall.GetComponent<PlayerBall>().SetBeOnTranslate(false);
-                            playerBall.GetComponent<Rigidbody>().velocity = new Vector3(0, curP.y, curP.z);
+                            playerBall.GetComponent<Rigidbody>().velocity = new Vector3(0, curSpeed.y, curSpeed.z);
                         }
 
                     }else
@@ -104,9 +104,9 @@ public class TranslateBoard : MonoBehaviour
                             PlayerBall player = playerBall.GetComponent<PlayerBall>();
                             if (Mathf.Abs(playerBall.transform.position.y - transform.position.y) <= player.radius + player.radius /3)
                             {
-                                Vector3 curP = playerBall.GetComponent<Rigidbody>().velocity;
+                                Vector3 curSpeed = playerBall.GetComponent<Rigidbody>().velocity;
                                 playerBall.GetComponent<PlayerBall>().SetBeOnTranslate(false);
-                                playerBall.GetComponent<Rigidbody>().velocity = new Vector3(0, curP.y, curP.z);
+                                playerBall.GetComponent<Rigidbody>().velocity = new Vector3(0, curSpeed.y, curSpeed.z);
                             }
                             
                         }
@@ -132,8 +132,7 @@ public class TranslateBoard : MonoBehaviour
                 float targetZ = (rotateAngle >= 0 ? rotateAngle : 360 + rotateAngle);
                 if (Mathf.Abs(GetCurZRotate() - targetZ) > 0.3)
                 {
-                    Quaternion q1 = transform.rotation;
-                    transform.rotation = Quaternion.Lerp(q1, targetQuaternion, Time.deltaTime * rotateSpeed);
+                    transform.rotation = Quaternion.Lerp(transform.rotation, targetQuaternion, Time.deltaTime * rotateSpeed);
                 }
                 else
                 {
@@ -174,8 +173,7 @@ public class TranslateBoard : MonoBehaviour
 
     public float GetCurZRotate()
     {
-        float y = transform.eulerAngles.z;
-        return y;
+        return transform.eulerAngles.z;
     }
 
     public Vector3 GetNormal()
